@@ -1,0 +1,5 @@
+public enum NetworkQuery {
+    FETCH_SUBJECT,
+    FETCH_TOPIC,
+    FETCH_QUESTION
+}
