@@ -261,11 +261,12 @@ public class QuestionManager : MonoBehaviour, IQueryResponseListener {
         // error. Clearing bufferFlag lets showQuestionPanel run again.
         if (www.error == null)
         {
-            // The same prefix skip as WaitForRequest: start at the first '{' after the last '>'.
+            // The same prefix skip as WaitForRequest: start at the first '{' after the last '>', or from
+            // the start when the body has no '>'.
             int i = www.text.LastIndexOf('>');
             int j = 0;
 
-            for (j = i; j < www.text.ToCharArray().Length; j++)
+            for (j = Math.Max(i, 0); j < www.text.ToCharArray().Length; j++)
             {
                 if (www.text.ToCharArray()[j] == '{')
                 {

@@ -1,7 +1,10 @@
-// Starts the game as the example does, and keeps what the game prints. The tests share the engine's state, so they run one at a time.
+// Starts the game as the example does, with the quiz server stand-in on loopback as the proxy, and
+// keeps what the game prints. The tests share the engine's state, so they run one at a time.
 using System;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Http;
 using UnityEngine;
 using Xunit;
 
@@ -15,6 +18,7 @@ static class Game
     static Game()
     {
         Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", prefs);
+        HttpClient.DefaultProxy = new WebProxy(QuizServer.Start("http://127.0.0.1:0").Urls.First());
         Console.SetOut(Output);
     }
 
