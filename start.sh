@@ -4,8 +4,8 @@
 set -e
 cd "$(dirname "$0")"
 port=${QUIZ_PORT:-5080}
-dotnet build example/Example.csproj -v q -nologo -clp:NoSummary >&2
-dotnet build stubs/QuizServer/QuizServer.csproj -v q -nologo -clp:NoSummary >&2
+dotnet build example/Example.csproj -v q -nologo >&2
+dotnet build stubs/QuizServer/QuizServer.csproj -v q -nologo >&2
 dotnet stubs/QuizServer/bin/Debug/net10.0/QuizServer.dll "http://127.0.0.1:$port" &
 server=$!
 trap 'kill $server' EXIT
