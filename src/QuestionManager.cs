@@ -109,13 +109,16 @@ public class QuestionManager : MonoBehaviour, IQueryResponseListener {
             Debug.Log("WWW text: " + www.text);
 
             // The body may carry markup before the JSON. Parsing starts at the first '{' after the
-            // last '>'. For example, "<br/>{...}" has '>' at 4 and '{' at 5, so parsing starts at
-            // 5.
+            // last '>', or from the start when the body has no '>'. For example, "<br/>{...}" has
+            // '>' at 4 and '{' at 5, so parsing starts at 5.
             int i = 0;
 
             char[] data1 = www.text.ToCharArray();
 
-            Debug.Log("" + data1[data1.Length-2]);
+            if (data1.Length > 1)
+            {
+                Debug.Log("" + data1[data1.Length-2]);
+            }
 
             for (i = data1.Length - 1; i >= 0; i--)
             {
@@ -125,7 +128,7 @@ public class QuestionManager : MonoBehaviour, IQueryResponseListener {
                 }
             }
 
-            for (; i <= data1.Length - 1; i++)
+            for (i = Math.Max(i, 0); i <= data1.Length - 1; i++)
             { 
                 if (data1[i] == '{')
                 {
@@ -302,7 +305,10 @@ public class QuestionManager : MonoBehaviour, IQueryResponseListener {
                     // The buffer is replaced, not appended to, so any unserved questions from the
                     // previous topic are dropped.
                     QuestionList.buffer = NetworkJSONParser.ParseQuestionResult(temp);
-                    Debug.LogError("Fetch Question : " + QuestionList.buffer[0].getQuestion());
+                    if (QuestionList.buffer.Count > 0)
+                    {
+                        Debug.LogError("Fetch Question : " + QuestionList.buffer[0].getQuestion());
+                    }
                     break;
             }
             Debug.LogFormat("<color=magenta>URL: {0}</color>\n<color=black>CONTENT: {1}</color>\n", www.url, www.text);
@@ -338,28 +344,28 @@ public class QuestionManager : MonoBehaviour, IQueryResponseListener {
             }
             m_IsSettingSubjectFirstTime = false;            
             Debug.LogFormat("<color=white>DEFAULT SUBJECT SET AS: {0}</color>", PreviewLabs.PlayerPrefs.SubjectPreference);
-            Debug.LogFormat("<color=blue>TOPIC URL: {0}</color>", Uri.EscapeUriString("http://database.quizserver.example/get_kids_topic?subjid=" + PreviewLabs.PlayerPrefs.SubjectPreference));
+            Debug.LogFormat("<color=blue>TOPIC URL: {0}</color>", "http://database.quizserver.example/get_kids_topic?subjid=" + Uri.EscapeDataString(PreviewLabs.PlayerPrefs.SubjectPreference));
             // The topic flag is raised before the topic fetch so that its response goes through
             // SetDefaultTopic, which then fetches the questions.
             m_IsSettingTopicFirstTime = true;
-            m_NetworkDataManager.FetchData(Uri.EscapeUriString("http://database.quizserver.example/get_kids_topic?subjid=" + PreviewLabs.PlayerPrefs.SubjectPreference), NetworkQuery.FETCH_TOPIC, false);
+            m_NetworkDataManager.FetchData("http://database.quizserver.example/get_kids_topic?subjid=" + Uri.EscapeDataString(PreviewLabs.PlayerPrefs.SubjectPreference), NetworkQuery.FETCH_TOPIC, false);
         }
     }
 
     private void SetDefaultTopic()
     {
-        // The last link of the start-up chain: it keeps a saved topic, or else takes the first
-        // one, and then fetches that topic's questions.
+        // The last link of the start-up chain: it keeps a saved topic of this subject, or else takes
+        // the first one, and then fetches that topic's questions.
         if(m_IsSettingTopicFirstTime && m_TopicList.Count > 0)
         {
-            if(PreviewLabs.PlayerPrefs.TopicPreference == string.Empty)
+            if(PreviewLabs.PlayerPrefs.TopicPreference == string.Empty || !m_TopicList.Contains(PreviewLabs.PlayerPrefs.TopicPreference))
             {
                 PreviewLabs.PlayerPrefs.TopicPreference = m_TopicList[0];
             }
             m_IsSettingTopicFirstTime = false;
             Debug.LogFormat("<color=white>DEFAULT TOPIC SET AS: {0}</color>", PreviewLabs.PlayerPrefs.TopicPreference);
             Debug.Log("<color=white>FETCHING QUESTIONS FOR DEFAULT TOPIC\n</color>");
-            string correctedURL = Uri.EscapeUriString("http://database.quizserver.example/get_kids_questions_by_topic?topicid=" + PreviewLabs.PlayerPrefs.TopicPreference);
+            string correctedURL = "http://database.quizserver.example/get_kids_questions_by_topic?topicid=" + Uri.EscapeDataString(PreviewLabs.PlayerPrefs.TopicPreference);
             m_NetworkDataManager.FetchData(correctedURL, NetworkQuery.FETCH_QUESTION, false);
         }
     }
@@ -415,17 +421,17 @@ public class QuestionManager : MonoBehaviour, IQueryResponseListener {
     private void UpdateQuestions()
     {
         Debug.Log("<color=magenta>UPDATING QUESTIONS AS NEW TOPIC IS SELECTED\n</color>");
-        string correctedURL = Uri.EscapeUriString("http://database.quizserver.example/get_kids_questions_by_topic?topicid=" + PreviewLabs.PlayerPrefs.TopicPreference);
+        string correctedURL = "http://database.quizserver.example/get_kids_questions_by_topic?topicid=" + Uri.EscapeDataString(PreviewLabs.PlayerPrefs.TopicPreference);
         m_NetworkDataManager.FetchData(correctedURL, NetworkQuery.FETCH_QUESTION, false);
     }
 
     private void UpdateTopicListAndSetDefault(string subject, bool shouldUpdate)
     {
         // The list is cleared and the flag raised so the topic response runs SetDefaultTopic
-        // again, which keeps the current TopicPreference unless it is empty.
+        // again, which keeps the current TopicPreference only if the new subject has it.
         m_TopicList.Clear();
         m_IsSettingTopicFirstTime = true;
-        string correctedURL = Uri.EscapeUriString("http://database.quizserver.example/get_kids_topic?subjid=" + PreviewLabs.PlayerPrefs.SubjectPreference);
+        string correctedURL = "http://database.quizserver.example/get_kids_topic?subjid=" + Uri.EscapeDataString(PreviewLabs.PlayerPrefs.SubjectPreference);
         m_NetworkDataManager.FetchData(correctedURL, NetworkQuery.FETCH_TOPIC, shouldUpdate);
     }
 
@@ -559,7 +565,7 @@ public class QuestionManager : MonoBehaviour, IQueryResponseListener {
                 if (m_TopicList.Count == 0)
                 {
                     Debug.Log("<color=magenta>TopicList has no elements, fetch request send</color>");
-                    string correctedURL = Uri.EscapeUriString("http://database.quizserver.example/get_kids_topic?subjid=" + PreviewLabs.PlayerPrefs.SubjectPreference);
+                    string correctedURL = "http://database.quizserver.example/get_kids_topic?subjid=" + Uri.EscapeDataString(PreviewLabs.PlayerPrefs.SubjectPreference);
                     m_NetworkDataManager.FetchData(correctedURL, NetworkQuery.FETCH_TOPIC, true);
                     return;
                 }
@@ -587,9 +593,9 @@ public class QuestionManager : MonoBehaviour, IQueryResponseListener {
                     temp2.transform.localScale = Vector3.one;
                     temp2.GetComponentInChildren<Text>().text = Section;
                     temp2.GetComponentInChildren<Toggle>().group = MenuElements.GetInstance().toggleGroup;
-                    // When the saved topic index is larger than the topic count, the first cell is
-                    // checked instead.
-                    if(m_TopicList.Count < PlayerPrefs.GetInt("SelectedTopic")) {
+                    // When the saved topic index is past the last topic, the first cell is checked
+                    // instead.
+                    if(m_TopicList.Count <= PlayerPrefs.GetInt("SelectedTopic")) {
                         m_CellList[0].GetComponentInChildren<Toggle>().isOn = true;
                     } else if(k-1 == PlayerPrefs.GetInt("SelectedTopic")) {
                         temp2.GetComponentInChildren<Toggle>().isOn = true;
@@ -646,8 +652,8 @@ public class QuestionManager : MonoBehaviour, IQueryResponseListener {
 
     public void showQuestionPanel() {
         // While a fetch started from the choice panel is pending, no question is drawn from the
-        // old buffer.
-        if (!bufferFlag) {
+        // old buffer, and none is drawn from an empty one.
+        if (!bufferFlag && QuestionList.buffer.Count > 0) {
             prepareNextOne ();
             switchContent ();
             upload ();

@@ -37,6 +37,10 @@ public class QuizTests
         Assert.Equal(new[] { "Maths [ ]", "English [x]" }, Cells());
         Game.Do("QuestionManager SetMode 1", "QuestionManager FetchTopic");
         Assert.Equal(new[] { "Counting [x]", "Shapes [ ]" }, Cells());
+        // A saved index just past the last topic, as a subject with more topics leaves it, checks the first.
+        PlayerPrefs.SetInt("SelectedTopic", 2);
+        Game.Do("QuestionManager FetchTopic");
+        Assert.Equal(new[] { "Counting [x]", "Shapes [ ]" }, Cells());
         Application.internetReachability = NetworkReachability.NotReachable;
         Game.Do("QuestionManager SetMode 0", "QuestionManager FetchSubject");
         Assert.Equal(new[] { "Counting [x]", "Shapes [ ]" }, Cells());
@@ -61,6 +65,8 @@ public class QuizTests
         Assert.Empty(Cells());
         Game.Until(() => Cells().Length == 2);
         Assert.Equal(new[] { "Letters [x]", "Animals [ ]" }, Cells());
+        // The old subject's topic is not kept: the new subject's first topic and its questions are.
+        Game.Until(() => PreviewLabs.PlayerPrefs.TopicPreference == "Letters" && QuestionList.buffer.Any(q => q.getQuestion() == "Which letter comes first?"));
 
         Game.Do("toggle Animals", "QuestionManager BackToChoicePanel");
         Assert.Equal(("Animals", 1), (PreviewLabs.PlayerPrefs.TopicPreference, PlayerPrefs.GetInt("SelectedTopic")));
@@ -86,6 +92,11 @@ public class QuizTests
         Game.Find("Maths").GetComponent<Toggle>().isOn = false;
         Game.Do("QuestionManager BackToChoicePanel");
         Assert.True(Game.Find("subjectPanel").activeSelf);
+
+        // An answer with no questions ends the wait too.
+        NetworkDataManager.GetInstance().FetchData("http://database.quizserver.example/get_kids_questions_by_topic?topicid=Colours", NetworkQuery.FETCH_QUESTION, false);
+        Game.Until(() => !Game.Find("indicator").activeSelf);
+        Assert.Empty(QuestionList.buffer);
     }
 
     [Fact]
@@ -101,6 +112,12 @@ public class QuizTests
         Assert.DoesNotContain(asked, QuestionList.buffer);
         Game.Do("QuestionManager getQuestions");
         Assert.Single(QuestionList.buffer);
+
+        // Once all are served, no question is drawn and the last one stays.
+        Game.Do("QuestionManager showQuestionPanel");
+        string last = Game.Find("questionText").GetComponent<Text>().text;
+        QuestionManager.GetInstance().showQuestionPanel();
+        Assert.Equal(last, Game.Find("questionText").GetComponent<Text>().text);
     }
 
     [Theory]
