@@ -86,8 +86,7 @@ public class ControlManager : MonoBehaviour {
     public void Menu()
     {
         GameObject _music = GameObject.Find("MusicOnPlay");
-        AudioSource abs = _music.GetComponent<AudioSource>();
-        abs.Play();
+        _music.GetComponent<AudioSource>().Play();
         DontDestroyOnLoad(_music);
         Constant.ResetValue();
         Application.LoadLevel("Level");

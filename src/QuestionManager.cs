@@ -86,7 +86,7 @@ public class QuestionManager : MonoBehaviour, IQueryResponseListener {
         DummyFetchSubjects();
 	}
 	
-    UnityEngine.WWW GET(string url)
+    WWW GET(string url)
     {
         // The indicator is switched on here and switched off by WaitForRequest once the request
         // finishes, whether it succeeds or fails.
@@ -98,7 +98,7 @@ public class QuestionManager : MonoBehaviour, IQueryResponseListener {
 
     void fetchData(string url)
     {
-        WWW www = GET(url);
+        GET(url);
     }
 
     IEnumerator WaitForRequest(WWW www)
@@ -157,11 +157,11 @@ public class QuestionManager : MonoBehaviour, IQueryResponseListener {
 
                     // The correct text is captured before shuffling, because shuffle reorders the
                     // answers and empties the list passed in.
-                    string temp_correct = ""+ ans[0];
+                    string temp_correct = ans[0];
                     ans = shuffle(ans);
 
 
-                    string temp_question = "" + json["questions"][j]["questionText"].Value;
+                    string temp_question = json["questions"][j]["questionText"].Value;
 
                     Question que = new Question(temp_question, ans, temp_correct);
                     Debug.LogError("j : " + j + "\t" + temp_question);
@@ -192,7 +192,7 @@ public class QuestionManager : MonoBehaviour, IQueryResponseListener {
         while (questionAnswer.Count > 0)
         {
             int dice = UnityEngine.Random.Range(0, questionAnswer.Count);
-            string t = (string)questionAnswer[dice].Clone();
+            string t = questionAnswer[dice];
             // Remove drops the first equal string. With duplicate answers the output still holds
             // the same texts.
             questionAnswer.Remove(questionAnswer[dice]);
@@ -232,10 +232,10 @@ public class QuestionManager : MonoBehaviour, IQueryResponseListener {
         int lastindex = 0;
         string temp = "";
         int i = 0;
-        for (; i < url.ToCharArray().Length; i++)
+        for (; i < url.Length; i++)
         {
             // find is " "
-            if (url.ToCharArray()[i] == ' ')
+            if (url[i] == ' ')
             {
                 temp = temp + url.Substring(lastindex, i - lastindex) + "%20";
                 lastindex = i + 1;
@@ -269,9 +269,9 @@ public class QuestionManager : MonoBehaviour, IQueryResponseListener {
             int i = www.text.LastIndexOf('>');
             int j = 0;
 
-            for (j = Math.Max(i, 0); j < www.text.ToCharArray().Length; j++)
+            for (j = Math.Max(i, 0); j < www.text.Length; j++)
             {
-                if (www.text.ToCharArray()[j] == '{')
+                if (www.text[j] == '{')
                 {
                     break;
                 }
@@ -444,7 +444,7 @@ public class QuestionManager : MonoBehaviour, IQueryResponseListener {
         Toggle[] Sections = GetInstance().Grid.GetComponentsInChildren<Toggle>();
         foreach(Toggle Section in Sections)
         {
-            if (Section.isOn == true)
+            if (Section.isOn)
             {
                 if (mode == 0)
                 {
