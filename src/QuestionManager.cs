@@ -83,7 +83,7 @@ public class QuestionManager : MonoBehaviour, IQueryResponseListener {
         // The listener is registered before the first fetch is issued, so the subject response has
         // somewhere to go.
         m_NetworkDataManager.AddQueryResponseListener(this);
-        DummyFetchSubjects();
+        FetchSubjectsFirstTime();
 	}
 	
     WWW GET(string url)
@@ -113,24 +113,24 @@ public class QuestionManager : MonoBehaviour, IQueryResponseListener {
             // '>' at 4 and '{' at 5, so parsing starts at 5.
             int i = 0;
 
-            char[] data1 = www.text.ToCharArray();
+            char[] body = www.text.ToCharArray();
 
-            if (data1.Length > 1)
+            if (body.Length > 1)
             {
-                Debug.Log("" + data1[data1.Length-2]);
+                Debug.Log("" + body[body.Length-2]);
             }
 
-            for (i = data1.Length - 1; i >= 0; i--)
+            for (i = body.Length - 1; i >= 0; i--)
             {
-                if (data1[i] == '>')
+                if (body[i] == '>')
                 {
                     break;
                 }
             }
 
-            for (i = Math.Max(i, 0); i <= data1.Length - 1; i++)
+            for (i = Math.Max(i, 0); i <= body.Length - 1; i++)
             { 
-                if (data1[i] == '{')
+                if (body[i] == '{')
                 {
                     break;     
                 }
@@ -157,15 +157,15 @@ public class QuestionManager : MonoBehaviour, IQueryResponseListener {
 
                     // The correct text is captured before shuffling, because shuffle reorders the
                     // answers and empties the list passed in.
-                    string temp_correct = ans[0];
+                    string correctAnswer = ans[0];
                     ans = shuffle(ans);
 
 
-                    string temp_question = json["questions"][j]["questionText"].Value;
+                    string questionString = json["questions"][j]["questionText"].Value;
 
-                    Question que = new Question(temp_question, ans, temp_correct);
-                    Debug.LogError("j : " + j + "\t" + temp_question);
-                    QuestionList.buffer.Add(que);
+                    Question question = new Question(questionString, ans, correctAnswer);
+                    Debug.LogError("j : " + j + "\t" + questionString);
+                    QuestionList.buffer.Add(question);
                 }
                 else break;
 
@@ -323,7 +323,7 @@ public class QuestionManager : MonoBehaviour, IQueryResponseListener {
         bufferFlag = false;
     }
 
-    private void DummyFetchSubjects()
+    private void FetchSubjectsFirstTime()
     {
         Debug.Log("<color=black>FETCHING SUBJECTS FIRST TIME</color>");
         m_NetworkDataManager.FetchData("http://database.quizserver.example/get_kids_subjects", NetworkQuery.FETCH_SUBJECT, false);
@@ -517,9 +517,9 @@ public class QuestionManager : MonoBehaviour, IQueryResponseListener {
                 {
                     for (int i = m_MinCellsRequired; i < size; i++)
                     {
-                        GameObject temp = Instantiate(Dummy);
-                        temp.SetActive(false);
-                        m_CellList.Add(temp);
+                        GameObject cell = Instantiate(Dummy);
+                        cell.SetActive(false);
+                        m_CellList.Add(cell);
                     }
                     m_MinCellsRequired = size;
                 }
@@ -528,23 +528,23 @@ public class QuestionManager : MonoBehaviour, IQueryResponseListener {
                 int k = 0;
                 foreach (string Subject in m_SubjectList)
                 {
-                    GameObject temp2 = m_CellList[k];
+                    GameObject cell = m_CellList[k];
                     k++;
-                    temp2.name = Subject;
-                    temp2.transform.SetParent(MenuElements.GetInstance().scrollPanel.transform);
-                    temp2.transform.localScale = Vector3.one;
-                    temp2.GetComponentInChildren<Text>().text = Subject;
-                    temp2.GetComponentInChildren<Toggle>().group = MenuElements.GetInstance().toggleGroup;
+                    cell.name = Subject;
+                    cell.transform.SetParent(MenuElements.GetInstance().scrollPanel.transform);
+                    cell.transform.localScale = Vector3.one;
+                    cell.GetComponentInChildren<Text>().text = Subject;
+                    cell.GetComponentInChildren<Toggle>().group = MenuElements.GetInstance().toggleGroup;
                     Debug.LogError("Set Index"+index);
                     // The cell at the saved subject index starts checked.
                     if (k - 1 == PlayerPrefs.GetInt("SelectedSubject"))
                     {
-                        temp2.GetComponentInChildren<Toggle>().isOn = true;
+                        cell.GetComponentInChildren<Toggle>().isOn = true;
                     }
                     else {
-                        temp2.GetComponentInChildren<Toggle>().isOn = false;
+                        cell.GetComponentInChildren<Toggle>().isOn = false;
                     }
-                    temp2.SetActive(true);
+                    cell.SetActive(true);
                 }
             }
         }
@@ -575,9 +575,9 @@ public class QuestionManager : MonoBehaviour, IQueryResponseListener {
                 {
                     for (int i = m_MinCellsRequired; i < size; i++)
                     {
-                        GameObject temp = Instantiate(Dummy);
-                        temp.SetActive(false);
-                        m_CellList.Add(temp);
+                        GameObject cell = Instantiate(Dummy);
+                        cell.SetActive(false);
+                        m_CellList.Add(cell);
                     }
                     m_MinCellsRequired = size;
                 }
@@ -586,23 +586,23 @@ public class QuestionManager : MonoBehaviour, IQueryResponseListener {
                 int k = 0;
                 foreach (string Section in m_TopicList)
                 {
-                    GameObject temp2 = m_CellList[k];
+                    GameObject cell = m_CellList[k];
                     k++;
-                    temp2.name = Section;
-                    temp2.transform.SetParent(MenuElements.GetInstance().scrollPanel.transform);
-                    temp2.transform.localScale = Vector3.one;
-                    temp2.GetComponentInChildren<Text>().text = Section;
-                    temp2.GetComponentInChildren<Toggle>().group = MenuElements.GetInstance().toggleGroup;
+                    cell.name = Section;
+                    cell.transform.SetParent(MenuElements.GetInstance().scrollPanel.transform);
+                    cell.transform.localScale = Vector3.one;
+                    cell.GetComponentInChildren<Text>().text = Section;
+                    cell.GetComponentInChildren<Toggle>().group = MenuElements.GetInstance().toggleGroup;
                     // When the saved topic index is past the last topic, the first cell is checked
                     // instead.
                     if(m_TopicList.Count <= PlayerPrefs.GetInt("SelectedTopic")) {
                         m_CellList[0].GetComponentInChildren<Toggle>().isOn = true;
                     } else if(k-1 == PlayerPrefs.GetInt("SelectedTopic")) {
-                        temp2.GetComponentInChildren<Toggle>().isOn = true;
+                        cell.GetComponentInChildren<Toggle>().isOn = true;
                     } else {
-                        temp2.GetComponentInChildren<Toggle>().isOn = false;
+                        cell.GetComponentInChildren<Toggle>().isOn = false;
                     }
-                    temp2.SetActive(true);
+                    cell.SetActive(true);
                 }
             }
 		}
