@@ -358,7 +358,7 @@ public class QuestionManager : MonoBehaviour, IQueryResponseListener {
         // the first one, and then fetches that topic's questions.
         if(m_IsSettingTopicFirstTime && m_TopicList.Count > 0)
         {
-            if(PreviewLabs.PlayerPrefs.TopicPreference == string.Empty || !m_TopicList.Contains(PreviewLabs.PlayerPrefs.TopicPreference))
+            if(!m_TopicList.Contains(PreviewLabs.PlayerPrefs.TopicPreference))
             {
                 PreviewLabs.PlayerPrefs.TopicPreference = m_TopicList[0];
             }
